@@ -85,8 +85,8 @@ public class ButtonClass : MonoBehaviour
             else
             {
                 controller.selectiontext.text = "Invalid";
-                // Clearing the flag here keeps the first tile from being respawned, since added
-                // stays false on a failed match.
+                // Clears the flag of a tile clicked twice; the first tile of any other pair is
+                // cleared by checkreplace, so no failed match leaves a tile to be respawned.
                 replace = false;
                 controller.streak = 1f;
             }
@@ -106,7 +106,8 @@ public class ButtonClass : MonoBehaviour
         }
     }
     /// <summary>
-    /// Respawns only while both this tile's replace flag and the controller's added flag are set.
+    /// Respawns only while both this tile's replace flag and the controller's added flag are set;
+    /// a flag left while no selection is pending is cleared.
     /// </summary>
     public void checkreplace()
     {
@@ -130,5 +131,7 @@ public class ButtonClass : MonoBehaviour
             }
             replace = false;
         }
+        else if (controller.adding == false)
+            replace = false;
     }
 }
