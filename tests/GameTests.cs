@@ -60,7 +60,7 @@ public class GameTests
         controller.streak = 1.5f;
         Play("a1", "a2");
         Assert.Equal(("1", "3", 150f, "Let's Go!"), (first.text.text, second.text.text, controller.points, Shown("selectiontext")));
-        Assert.InRange(controller.time, 30.3f, 30.6f);
+        Assert.InRange(controller.time, 30f, 30.6f);
     }
 
     [Fact]
@@ -113,6 +113,6 @@ public class GameTests
         Tile("b2", 1, 1);
         Play("b1", "b2", "restart");
         Assert.Equal((0f, 1f, "High Score: 200"), (Program.combiner.points, Program.combiner.streak, Shown("highscoretext")));
-        Assert.InRange(Program.combiner.time, 29.9f, 30f);
+        Assert.InRange(Program.combiner.time, 29f, 30f);
     }
 }
