@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using System;
 
 /// <summary>
 /// Tile on the grid. Its level climbs by one per valid merge; the merge that reaches level 4 flags
@@ -57,7 +56,7 @@ public class ButtonClass : MonoBehaviour
             // the merge succeeds.
             replace = true;
             Debug.Log("First Click");
-            controller.selectiontext.text = Convert.ToString(gameObject.GetComponentInParent<UnityEngine.Transform>().name) + " selected";
+            controller.selectiontext.text = gameObject.GetComponentInParent<Transform>().name + " selected";
         }
         else
         {
